@@ -23,7 +23,7 @@ public class xa : MonoBehaviour {
 		return !buffer.Any(z => z.x == v.x && z.y == v.y);
 	}
 	
-	public static void addPos(Vector3 v, bool p)
+	public static void addPos(Vector3 v, bool p = false)
 	{
 		buffer.Add(new bfItem(){x=v.x,y=v.y, p = p});
 	}
