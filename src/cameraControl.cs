@@ -48,6 +48,8 @@ public class cameraControl : MonoBehaviour {
 	// Needs an object tagged "Player" in the scene when no target is assigned.
 	if(targetPlayer==null)
 	targetPlayer = GameObject.FindGameObjectWithTag("Player").transform;
+    // The map's camera sets mainScene; a level clears it so Escape pauses here.
+    xa.mainScene = false;
     // Runs before the first frame so the HUD offsets match ad state from the start.
     CheckAds();
     GameObject GoogleAnalyticsObject = GameObject.FindGameObjectWithTag("GA"); // шлем в аналтитику статитстику об открытии уровня

@@ -47,6 +47,7 @@ public class xa : MonoBehaviour {
 		levelFinished = false;
 		levelComplete = false;
 		isPause = false;
+		alive = true;
 		Time.timeScale = 1;
 	}
 	
