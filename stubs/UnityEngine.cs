@@ -36,6 +36,11 @@ namespace UnityEngine
 		}
 
 		public static void DontDestroyOnLoad(Object o) { ((GameObject)o).keep = true; }
+
+		public static T[] FindObjectsOfType<T>() where T : Component
+		{
+			return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => !c.Dead).ToArray();
+		}
 	}
 
 	public class Component : Object
@@ -98,6 +103,11 @@ namespace UnityEngine
 				received |= Engine.Call(c, methodName);
 			if (!received)
 				Debug.LogError("SendMessage " + methodName + " has no receiver on " + name);
+		}
+
+		public static GameObject Find(string name)
+		{
+			return Engine.objects.FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
