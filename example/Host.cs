@@ -112,10 +112,10 @@ public static class Host
 		return go;
 	}
 
-	static GameObject Camera(float x, float y)
+	static GameObject MainCamera(float x, float y)
 	{
 		GameObject cam = Make("Main Camera", tag: "MainCamera", x: x, y: y);
-		cam.AddComponent<UnityEngine.Camera>();
+		cam.AddComponent<Camera>();
 		cam.AddComponent<AudioSource>();
 		cam.AddComponent<AudioControl>().click = new AudioClip("click", 0.2f);
 		return cam;
@@ -157,7 +157,7 @@ public static class Host
 
 	public static void Map()
 	{
-		GameObject cam = Camera(0, 0);
+		GameObject cam = MainCamera(0, 0);
 		GameObject player = Make("Player", tag: "Player", sprite: "player");
 		player.AddComponent<Animation>().AddClip(new AnimationClip("startMove", 1), "startMove");
 		player.AddComponent<playAnimMainMenu>();
@@ -208,7 +208,7 @@ public static class Host
 
 	public static void SelectLevel()
 	{
-		Make("Main Camera", tag: "MainCamera").AddComponent<UnityEngine.Camera>();
+		Make("Main Camera", tag: "MainCamera").AddComponent<Camera>();
 		GameObject zones = Make("zones");
 		Animation paging = zones.AddComponent<Animation>();
 		foreach (string clip in new[] { "switch1-2", "switch2-3", "switch1-3" })
@@ -230,7 +230,7 @@ public static class Host
 
 	public static void Level()
 	{
-		GameObject cam = Camera(1, 1);
+		GameObject cam = MainCamera(1, 1);
 		Cell("Player", "Player", 1, 1);
 		for (int x = 0; x <= 8; x++)
 			Cell("wall" + x, "wall", x, 0);

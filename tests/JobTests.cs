@@ -118,7 +118,9 @@ public class JobTests : Game
 	public void Play_resumes_a_paused_level()
 	{
 		Start("Level 1");
+		Wait(60);
 		Tap("btnPause", "btnPlay");
+		Assert.Equal(new Vector3(4, 1), At("brick1"));
 		Assert.False(xa.isPause);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal("Level 1", Application.loadedLevelName);
