@@ -177,7 +177,6 @@ namespace UnityEngine
 		/// <summary>One frame: Start where due, Update, OnGUI, then a level load that was asked for.</summary>
 		public static void Frame()
 		{
-			Time.frameCount++;
 			Time.unscaledTime += Time.frameLength;
 			foreach (string step in new[] { "Start", "Update", "OnGUI" })
 				foreach (GameObject go in objects.ToArray())
@@ -217,7 +216,6 @@ namespace UnityEngine
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	public struct Vector3
@@ -229,7 +227,6 @@ namespace UnityEngine
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
 		public static Vector3 right { get { return new Vector3(1, 0, 0); } }
-		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
 		public static Vector3 down { get { return new Vector3(0, -1, 0); } }
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
 
@@ -240,7 +237,6 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Vector3 && this == (Vector3)o; }
 		public override int GetHashCode() { return x.GetHashCode() ^ y.GetHashCode() ^ z.GetHashCode(); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
 		{
@@ -336,7 +332,6 @@ namespace UnityEngine
 	{
 		public const float frameLength = 1 / 60f;
 		public static float timeScale = 1;
-		public static int frameCount;
 		internal static float unscaledTime;
 		public static float deltaTime { get { return frameLength * timeScale; } }
 	}
