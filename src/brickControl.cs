@@ -54,9 +54,10 @@ public class brickControl : MonoBehaviour {
                             if (xa.checkPos(targetPosition))
                             {
                                 prevPosition = thisTransform.position;
-                                // Only the source cell is reserved here; the target cell under the
-                                // player or enemy is not added, unlike the free-fall path.
+                                // Both the source cell and the target cell under the player or
+                                // enemy are reserved, as on the free-fall path.
                                 xa.addPos(prevPosition);
+                                xa.addPos(targetPosition);
 
                                 isMoved = true;
                                 isFalling = true;

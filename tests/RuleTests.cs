@@ -16,7 +16,10 @@ public class RuleTests : Game
 		Host.Cell("enemy", "enemy", 5, 1);
 		GameObject resting = Host.Cell("resting", "brick", 5, 2);
 		resting.AddComponent<brickControl>();
-		Wait(60);
+		Wait(20);
+		Assert.True(falling.transform.position.y < 2);
+		Assert.False(xa.checkPos(new Vector3(1, 1)));
+		Wait(40);
 		Assert.Equal(new Vector3(1, 1), falling.transform.position);
 		Assert.Equal(new Vector3(5, 2), resting.transform.position);
 	}
