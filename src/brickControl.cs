@@ -189,8 +189,7 @@ public class brickControl : MonoBehaviour {
 	/// </summary>
 	public bool checkLeft(){
 		Vector3 newPosition = new Vector3 (thisTransform.position.x, thisTransform.position.y , -3);
-        Vector3 newPositionR=newPosition + Vector3.left;
-        if(xa.checkPos(newPositionR))
+        if(xa.checkPos(newPosition + Vector3.left))
 		{	
 			if(isDebug)
 			Debug.Log("move left");
@@ -213,8 +212,7 @@ public class brickControl : MonoBehaviour {
 	}
 	public bool checkRight(){
 		Vector3 newPosition = new Vector3 (thisTransform.position.x, thisTransform.position.y , -3);
-        Vector3 newPositionR = newPosition + Vector3.right;
-        if (xa.checkPos(newPositionR))
+        if (xa.checkPos(newPosition + Vector3.right))
 		
 		{
 			if(isDebug)

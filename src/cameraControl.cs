@@ -87,9 +87,7 @@ public class cameraControl : MonoBehaviour {
                 // opposite the finger, as if the map were being pulled.
                 Vector3 position = Camera.main.ScreenToWorldPoint(current_position) - Camera.main.ScreenToWorldPoint(hit_position);
                 position *= -1;
-                Vector3 position2 = camera_position + position;
-
-                thisTransform.position = position2;
+                thisTransform.position = camera_position + position;
             }
 
         }

@@ -86,9 +86,7 @@ public class cameraControlMain : MonoBehaviour {
 
                 Vector3 position = Camera.main.ScreenToWorldPoint(current_position) - Camera.main.ScreenToWorldPoint(hit_position);
                 position *= -1;
-                Vector3 position2 = camera_position + position;
-
-                thisTransform.position = position2;
+                thisTransform.position = camera_position + position;
             }
 
         }
