@@ -9,12 +9,12 @@ public class levelCase : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		// The scene name comes from this object's name, so object "3" maps to scene "Level 3".
-		string sne ="Level "+gameObject.name;
-		bool playable = Application.CanStreamedLevelBeLoaded(sne);
+		string sceneName ="Level "+gameObject.name;
+		bool playable = Application.CanStreamedLevelBeLoaded(sceneName);
 		if(playable)
 		{
 			// Level 1 is always unlocked. Its number turns white only when its stored value is 2.
-			if(sne == "Level 1")
+			if(sceneName == "Level 1")
 			{
 				locked = false;
 				spriteLock.SetActive(false);
@@ -33,11 +33,11 @@ public class levelCase : MonoBehaviour {
 				return;
 			}
 			
-			if(PlayerPrefs.HasKey(sne))
+			if(PlayerPrefs.HasKey(sceneName))
 			{
-				int rss = PlayerPrefs.GetInt(sne);
+				int savedState = PlayerPrefs.GetInt(sceneName);
 				// Stored values are 0 for locked, 1 for open (grey) and 2 for finished (white).
-				switch(rss)
+				switch(savedState)
 				{
 				case 0: textNumber.SetActive(false);
 						spriteLock.SetActive(true);
@@ -58,7 +58,7 @@ public class levelCase : MonoBehaviour {
 			}else
 			{
 				// A level with no saved value yet is saved as locked.
-				PlayerPrefs.SetInt(sne, 0);
+				PlayerPrefs.SetInt(sceneName, 0);
 				textNumber.SetActive(false);
 				spriteLock.SetActive(true);
 			}
