@@ -36,22 +36,22 @@ public class ShowScoreMain : MonoBehaviour
     public void open_doors () {
         get_allCoins();
 
-        GameObject[] thisDoor = GameObject.FindGameObjectsWithTag("levelcaption");
+        GameObject[] captions = GameObject.FindGameObjectsWithTag("levelcaption");
 
-        int allStars;
+        int needStars;
 
-        foreach (GameObject door in thisDoor)
+        foreach (GameObject caption in captions)
         {
             // Each "levelcaption" object must sit under a door that has a LevelDoorControl, or
             // this throws.
-            int levelNum = door.transform.parent.GetComponent<LevelDoorControl>().levelNumber;
+            int levelNum = caption.transform.parent.GetComponent<LevelDoorControl>().levelNumber;
             // Uses the same "Level N" key that save_result writes with the scene name, so scene
             // names must follow that pattern; a level never finished shows 0 stars.
             int collectNum = PlayerPrefs.HasKey("Level " + levelNum.ToString()) ? PlayerPrefs.GetInt("Level " + levelNum.ToString()) : 0;
             // The unlock threshold grows by 2 per level: level 1 needs 0, level 5 needs 8.
-            allStars = 2 * (levelNum - 1);
+            needStars = 2 * (levelNum - 1);
 
-            foreach (Transform child in door.transform)
+            foreach (Transform child in caption.transform)
             {
                 if (child.name == "levelNumber")
                 {
@@ -59,11 +59,11 @@ public class ShowScoreMain : MonoBehaviour
                 }
             }
 
-            if (allCoins >= allStars) 
+            if (allCoins >= needStars) 
             {
-                door.transform.parent.GetComponent<SpriteRenderer>().sprite = door.transform.parent.GetComponent<LevelDoorControl>().openedTexture;
-                door.transform.parent.GetComponent<LevelDoorControl>().isOpen = true;
-                foreach (Transform child in door.transform)
+                caption.transform.parent.GetComponent<SpriteRenderer>().sprite = caption.transform.parent.GetComponent<LevelDoorControl>().openedTexture;
+                caption.transform.parent.GetComponent<LevelDoorControl>().isOpen = true;
+                foreach (Transform child in caption.transform)
                 {
                     if (child.name == "3star")
                     {
@@ -112,13 +112,13 @@ public class ShowScoreMain : MonoBehaviour
             {
                 // A locked door shows its threshold in every "needtext" grandchild and hides the
                 // star row.
-                foreach (Transform child in door.transform)
+                foreach (Transform child in caption.transform)
                 {
                     foreach (Transform child2 in child.transform)
                     {
                         if (child2.gameObject.tag == "needtext")
                         {
-                            child2.gameObject.GetComponent<tk2dTextMesh>().text = allStars.ToString();
+                            child2.gameObject.GetComponent<tk2dTextMesh>().text = needStars.ToString();
                         }
                     }
 
