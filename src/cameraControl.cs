@@ -279,8 +279,8 @@ public class cameraControl : MonoBehaviour {
 
         if (PlayerPrefs.HasKey(Application.loadedLevelName))
         {
-            int save_result = PlayerPrefs.GetInt(Application.loadedLevelName);
-            if (star_result > save_result)
+            int saved_result = PlayerPrefs.GetInt(Application.loadedLevelName);
+            if (star_result > saved_result)
                 PlayerPrefs.SetInt(Application.loadedLevelName, star_result);
         }
         else
@@ -313,8 +313,8 @@ public class cameraControl : MonoBehaviour {
     /// </summary>
     public void CheckAds() {
         bool noadsbought = StoreInventory.NonConsumableItemExists("no_ads666");
-        bool noadsbought2 = PlayerPrefs.HasKey("no_ads") ? PlayerPrefs.GetInt("no_ads") == 1 : false;
-        if (noadsbought || noadsbought2)
+        bool noadssaved = PlayerPrefs.HasKey("no_ads") ? PlayerPrefs.GetInt("no_ads") == 1 : false;
+        if (noadsbought || noadssaved)
         {
 			spriteCounter.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(0, 0);
             rateSprite.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(0, 0);

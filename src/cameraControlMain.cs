@@ -196,8 +196,8 @@ public class cameraControlMain : MonoBehaviour {
     /// </summary>
     public void CheckAds() {
         bool noadsbought = StoreInventory.NonConsumableItemExists("no_ads666");
-        bool noadsbought2 = PlayerPrefs.HasKey("no_ads") ? PlayerPrefs.GetInt("no_ads") == 1 : false;
-        if (noadsbought || noadsbought2)
+        bool noadssaved = PlayerPrefs.HasKey("no_ads") ? PlayerPrefs.GetInt("no_ads") == 1 : false;
+        if (noadsbought || noadssaved)
         {
 			spriteCounter.GetComponent<tk2dCameraAnchor>().AnchorOffsetPixels = new Vector2(0, 0);
         }
